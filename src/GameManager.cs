@@ -80,7 +80,7 @@ public class GameManager : MonoBehaviour {
 
 		waveText.GetComponent<Text>().text = "Remaining waves: " + maxWaves + "";
 
-		if(gameState == GameStates.start){
+		if(gameState == GameStates.newGame){
 			if(Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
 			{
 				intro.GetComponent<Animator>().SetTrigger("switch");
