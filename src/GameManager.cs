@@ -379,10 +379,10 @@ public class GameManager : MonoBehaviour {
 		Debug.Log("Spawnning " + howManyEnemies + " enemies");
 		for (int i = 0; i < howManyEnemies; i++) {
 			int randomEnemy = UnityEngine.Random.Range(0,enemies.Length);
-			// Rows are taken from this object's first four children, not from the rows array; the
-			// retry loop never ends if fewer than the wanted number are empty.
+			// Rows are taken from this object's first four children, not from the rows array; only
+			// the enemy slot must be free, and a new round starts with every enemy slot empty.
 			int randomRow = UnityEngine.Random.Range(0,4);
-			while(!transform.GetChild(randomRow).gameObject.GetComponent<Row>().IsEmpty()) {
+			while(transform.GetChild(randomRow).gameObject.GetComponent<Row>().enemy != null) {
 				randomRow = UnityEngine.Random.Range(0,4);
 			}
 			GameObject currentEnemiePref = enemies[randomEnemy] as GameObject;
