@@ -45,7 +45,7 @@ public static class Scenes {
 		GameManager manager = managerObject.AddComponent<GameManager>();
 		manager.rows = rows;
 		manager.timer = 10;
-		manager.damageToZabikuch = 2;
+		manager.damageToZabikuch = 1;
 		manager.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
 		manager.bounce = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0));
 		MusicManager music = managerObject.AddComponent<MusicManager>();

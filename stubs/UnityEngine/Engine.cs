@@ -11,7 +11,7 @@ namespace UnityEngine {
 		internal static List<GameObject> doomed = new List<GameObject>();
 		internal static List<Coroutine> routines = new List<Coroutine>();
 		internal static string nextScene;
-		internal static bool quit;
+		public static bool quit;
 		internal static int frame;
 		static bool atEndOfFrame;
 		static GameObject hovered;
