@@ -7,7 +7,7 @@ using UnityEngine.UI;
 namespace UnityEngine {
 
 	public static class Engine {
-		public static List<GameObject> objects = new List<GameObject>();
+		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<GameObject> doomed = new List<GameObject>();
 		internal static List<Coroutine> routines = new List<Coroutine>();
 		internal static string nextScene;
@@ -18,7 +18,7 @@ namespace UnityEngine {
 		static Dictionary<(System.Type, string), MethodInfo> methods = new Dictionary<(System.Type, string), MethodInfo>();
 
 		// Calls a method by name, private ones too, on every component of the object.
-		public static void Send(GameObject go, string method) {
+		internal static void Send(GameObject go, string method) {
 			foreach (Component c in go.components.ToArray()) Call(c, method);
 		}
 		static void Call(Component c, string method) {
@@ -35,7 +35,7 @@ namespace UnityEngine {
 		}
 
 		// Replaces the whole scene with the named one.
-		public static void Load(string scene) {
+		internal static void Load(string scene) {
 			foreach (GameObject go in objects.ToArray()) Kill(go);
 			routines.Clear();
 			doomed.Clear();
@@ -56,7 +56,7 @@ namespace UnityEngine {
 			foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
 		}
 
-		public static void Frame() {
+		internal static void Frame() {
 			for (bool starting = true; starting;) {
 				starting = false;
 				foreach (Component c in Live()) if (!c.started) {
