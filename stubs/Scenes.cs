@@ -10,9 +10,10 @@ public static class Scenes {
 		if (parent != null) go.transform.parent = parent.transform;
 		return go;
 	}
+	static Sprite Art(string name) { return new Sprite { name = name }; }
 	static GameObject Drawn(string name, string sprite, GameObject parent = null) {
 		GameObject go = Make(name, parent);
-		go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = sprite };
+		go.AddComponent<SpriteRenderer>().sprite = Art(sprite);
 		return go;
 	}
 	static AudioClip Sound(string name) { return new AudioClip { name = name }; }
@@ -69,9 +70,9 @@ public static class Scenes {
 		controller.tongue.transform.localScale = new Vector3(0, 0);
 		controller.audioSpit = Sound("spit");
 		controller.audioCollect = Sound("collect");
-		mouth.paladin = new Sprite { name = "paladin" };
-		mouth.kouzelnik = new Sprite { name = "kouzelnik" };
-		mouth.babka = new Sprite { name = "babka" };
+		mouth.paladin = Art("paladin");
+		mouth.kouzelnik = Art("kouzelnik");
+		mouth.babka = Art("babka");
 		mouth.arrayOfMouth = new GameObject[4];
 		for (int i = 0; i < 4; i++) {
 			mouth.arrayOfMouth[i] = Make("mouth" + (i + 1));
@@ -81,13 +82,13 @@ public static class Scenes {
 		Make("TimerUI").AddComponent<Text>();
 		Make("round").AddComponent<Text>();
 		GameObject intro = Make("intro");
-		intro.AddComponent<Image>().sprite = new Sprite { name = "intro" };
+		intro.AddComponent<Image>().sprite = Art("intro");
 		intro.AddComponent<SwitchCutscene>();
 		Animator cutscene = intro.AddComponent<Animator>();
 		cutscene.clip = Clip("cutscene", 5, "CallNewGame");
 		cutscene.triggers["switch"] = Clip("switch", 0.5f, "CallNewGame");
-		Make("dead").AddComponent<Image>().sprite = new Sprite { name = "dead" };
-		Make("winEnd").AddComponent<Image>().sprite = new Sprite { name = "win" };
+		Make("dead").AddComponent<Image>().sprite = Art("dead");
+		Make("winEnd").AddComponent<Image>().sprite = Art("win");
 	}
 
 	// The Resources folder: one hero and one enemy per Type (rock, paper, scissors, in that order).
@@ -106,7 +107,7 @@ public static class Scenes {
 		}
 		GameObject item = Drawn("Item", "item");
 		item.tag = "Item";
-		item.AddComponent<ItemScript>().itemSprites = new[] { new Sprite { name = "pizza" } };
+		item.AddComponent<ItemScript>().itemSprites = new[] { Art("pizza") };
 		Resources.prefabs["Item"] = item;
 		GameObject lifeCounter = Make("lifeCounter");
 		lifeCounter.AddComponent<TextMesh>();

@@ -37,8 +37,15 @@ public class GameTests {
 	// The first player's turn with no enemy on the board.
 	static void EmptyBoard() {
 		PlayersTurn();
-		for (int i = 1; i <= 4; i++) if (Row(i).enemy != null) UnityEngine.Object.Destroy(Row(i).enemy);
+		ClearEnemies();
 		Do("wait 0.03");
+	}
+	static void ClearEnemies() {
+		for (int i = 1; i <= 4; i++) if (Row(i).enemy != null) UnityEngine.Object.Destroy(Row(i).enemy);
+	}
+	// Spits a hero into each of the first rows.
+	static void Spit(int rows) {
+		for (int i = 1; i <= rows; i++) Do("click row" + i, "wait 0.3");
 	}
 	static GameObject Place(int row, string prefab) {
 		GameObject placed = UnityEngine.Object.Instantiate(Resources.Load(prefab) as GameObject);
@@ -166,7 +173,7 @@ public class GameTests {
 	[Fact]
 	public void FightFollowsRockPaperScissors() {
 		EmptyBoard();
-		Do("click row1", "wait 0.3", "click row2", "wait 0.3", "click row3", "wait 0.3");
+		Spit(3);
 		for (int hero = 0; hero < 3; hero++) {
 			EnemyController[] enemies = new EnemyController[3];
 			for (int i = 0; i < 3; i++) {
@@ -192,7 +199,7 @@ public class GameTests {
 	[Fact]
 	public void AnItemTakesADeadEnemysPlaceSixTimesInEleven() {
 		EmptyBoard();
-		Do("click row1", "wait 0.3", "click row2", "wait 0.3", "click row3", "wait 0.3", "click row4", "wait 0.3");
+		Spit(4);
 		int items = 0;
 		for (int fight = 0; fight < 4; fight++) {
 			for (int i = 1; i <= 4; i++) {
@@ -225,7 +232,7 @@ public class GameTests {
 	[Fact]
 	public void ItemsAreCollectedOnceAndDiscardedAlone() {
 		EmptyBoard();
-		Do("click row1", "wait 0.3", "click row2", "wait 0.3");
+		Spit(2);
 		HeroController collector = Hero(1), holder = Hero(2);
 		holder.extraDamage = 1;
 		Place(1, "Item");
@@ -278,13 +285,13 @@ public class GameTests {
 	[Fact]
 	public void WavesCountDownToTheWin() {
 		EmptyBoard();
-		Do("click row1", "wait 0.3", "click row2", "wait 0.3", "click row3", "wait 0.3", "click row4", "wait 0.3");
+		Spit(4);
 		Fight();
 		Assert.Equal("Remaining waves: 4", GameObject.Find("round").GetComponent<Text>().text);
 		Assert.Equal(GameStates.playersTurn, Manager.gameState);
 		Assert.True(Row(1).enemy != null || Row(2).enemy != null || Row(3).enemy != null || Row(4).enemy != null);
 		Manager.maxWaves = 1;
-		for (int i = 1; i <= 4; i++) if (Row(i).enemy != null) UnityEngine.Object.Destroy(Row(i).enemy);
+		ClearEnemies();
 		Fight();
 		Assert.True(Shown("winEnd"));
 		Assert.Contains("sound: win", output.ToString());
