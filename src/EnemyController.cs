@@ -12,7 +12,7 @@ public class EnemyController : MonoBehaviour {
 
     void Start () {
 		gameObject.tag = "Enemy";
-		GameObject lc = Instantiate(ZabikuchController.instance.lifeCounterPrefab) as GameObject;
+		GameObject lc = Instantiate(ZabikuchController.instance.lifeCounterPrefab);
 		lc.transform.parent = transform.GetChild(0);
 		// The life counter is offset from the first child, so the prefab must have a child at
 		// index 0.
@@ -21,7 +21,7 @@ public class EnemyController : MonoBehaviour {
 		lc.GetComponent<MeshRenderer>().sortingOrder = 1;
 		textMesh = lc.GetComponent<TextMesh>();
 
-		GameObject bubble = Instantiate(ZabikuchController.instance.bubblePrefab) as GameObject;
+		GameObject bubble = Instantiate(ZabikuchController.instance.bubblePrefab);
 		bubble.transform.parent = transform.GetChild(0);
 		// Negative scale mirrors the bubble relative to the hero's bubble.
 		bubble.transform.localScale = new Vector3(-0.11f, -0.29f);

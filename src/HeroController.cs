@@ -15,7 +15,7 @@ public class HeroController : MonoBehaviour {
 
     void Start () {
 		gameObject.tag = "Hero";
-		GameObject lifeCounter = Instantiate(ZabikuchController.instance.lifeCounterPrefab) as GameObject;
+		GameObject lifeCounter = Instantiate(ZabikuchController.instance.lifeCounterPrefab);
 		lifeCounter.transform.parent = transform.GetChild(0);
 		lifeCounter.transform.localScale = new Vector3(1f,1f,1f);
 		// Offset is added to the parent's local position, so it depends on where child 0 sits.
@@ -24,7 +24,7 @@ public class HeroController : MonoBehaviour {
 		lifeCounter.GetComponent<MeshRenderer>().sortingOrder = 1;
 		textMesh = lifeCounter.GetComponent<TextMesh>();
 
-		GameObject bubble = Instantiate(ZabikuchController.instance.bubblePrefab) as GameObject;
+		GameObject bubble = Instantiate(ZabikuchController.instance.bubblePrefab);
 		bubble.transform.parent = transform.GetChild(0);
 		bubble.transform.localScale = new Vector3(0.11f, 0.29f, 1f);
 		bubble.transform.localPosition = lifeCounter.transform.parent.localPosition + new Vector3(-0.73f, 0.46f);
@@ -47,7 +47,7 @@ public class HeroController : MonoBehaviour {
 	public void CollectItem () {
 		// Set, not added, so extra damage stays at 1 whatever the number of items.
 		extraDamage = 1;
-		GameObject halo = Instantiate(ZabikuchController.instance.haloPrefab) as GameObject;
+		GameObject halo = Instantiate(ZabikuchController.instance.haloPrefab);
 		halo.transform.parent = GetComponentInChildren<SpriteRenderer>().transform;
 		halo.transform.position = halo.transform.parent.position + new Vector3(0, 0.5f);
 	}
