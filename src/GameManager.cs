@@ -137,7 +137,7 @@ public class GameManager : MonoBehaviour {
 				}
 				else {
 					Debug.Log("Hero collects the item");
-					GetComponent<MusicManager>().PlayRandom(new AudioClip[] { GetComponent<MusicManager>().eatPizza });
+					GetComponent<MusicManager>().PlayRandom(GetComponent<MusicManager>().eatPizza);
 					hero.GetComponent<HeroController>().CollectItem();
 					StartCoroutine(hero.GetComponentInChildren<HeroAnimationController>().AttackEnemyAnimation());
 				}

@@ -125,8 +125,7 @@ public class ZabikuchController : MonoBehaviour
             GetComponent<Mouth>().MouthStack();
             hero.GetComponent<HeroController>().inMouth = false;
             row.GetComponent<Row>().AddHero(hero);
-            var pos = row.transform.position;
-            hero.transform.position = pos;
+            hero.transform.position = row.transform.position;
             gameObject.GetComponentInChildren<Animator>().SetTrigger("spit");
             StartCoroutine(hero.GetComponentInChildren<HeroAnimationController>().SpitOutAnimation(row));
         }
@@ -141,8 +140,7 @@ public class ZabikuchController : MonoBehaviour
         hero.GetComponent<HeroController>().inMouth = true;
         gameObject.GetComponentInChildren<Animator>().SetTrigger("capture");
         StartCoroutine(hero.GetComponentInChildren<HeroAnimationController>().CaptureAnimation(row));
-        var pos = transform.position;
-        hero.transform.position = pos;
+        hero.transform.position = transform.position;
         mouth.Add(hero);
         GetComponent<Mouth>().MouthStack();
         // Removal comes last because the hero reference was read from this row earlier.
