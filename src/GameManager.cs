@@ -203,9 +203,9 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 	}
-	private void AssignDamage (GameObject heroO, int hero, GameObject enemyO, int enemy) {
-		heroO.GetComponent<HeroController>().Damage(hero);
-		enemyO.GetComponent<EnemyController>().Damage(enemy);
+	private void AssignDamage (GameObject hero, int heroDamage, GameObject enemy, int enemyDamage) {
+		hero.GetComponent<HeroController>().Damage(heroDamage);
+		enemy.GetComponent<EnemyController>().Damage(enemyDamage);
 	}
 	IEnumerator WaitToDestroy (ArrayList enemies) {
 		yield return new WaitForSeconds(1.5f);		

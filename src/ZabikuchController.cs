@@ -161,18 +161,18 @@ public class ZabikuchController : MonoBehaviour
     public void FillMouth()
     {
         var pos = transform.position;
-        foreach (GameObject i in heroes)
+        foreach (GameObject heroPrefab in heroes)
         {
-            GameObject gBufer = Instantiate(i);
-            gBufer.transform.position = pos;
+            GameObject hero = Instantiate(heroPrefab);
+            hero.transform.position = pos;
             // Zero scale hides heroes while they wait in the mouth until an animation shows them.
-            gBufer.transform.localScale = new Vector2(0, 0);
-            mouth.Add(gBufer);
+            hero.transform.localScale = new Vector2(0, 0);
+            mouth.Add(hero);
             // Each prefab is instantiated twice, so 3 prefabs give a mouth of 6.
-            gBufer = Instantiate(i);
-            gBufer.transform.position = pos;
-            gBufer.transform.localScale = new Vector2(0, 0);
-            mouth.Add(gBufer);
+            hero = Instantiate(heroPrefab);
+            hero.transform.position = pos;
+            hero.transform.localScale = new Vector2(0, 0);
+            mouth.Add(hero);
         }
         // Each pass swaps a random element with slot 0; this mixes the order but is not a uniform
         // shuffle.
